@@ -19,7 +19,10 @@ namespace CRUFL_VB_Midalin
     {
         public Functions()
         {
-
+#if NETCOREAPP
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            AppContext.SetSwitch("System.Drawing.EnableUnixSupport", true);
+#endif
         }
         public string ValutaChar(string ISO)
         {
