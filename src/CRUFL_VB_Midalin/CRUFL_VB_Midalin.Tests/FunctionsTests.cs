@@ -55,6 +55,7 @@ namespace CRUFL_VB_Midalin.Tests
             string path = functions.UpcBarcodeImage("036000291452", 40, 80);
 
             Assert.True(File.Exists(path));
+            Assert.False(File.Exists(Path.ChangeExtension(path, ".tmp")));
             Assert.Equal(80, functions.ImageHeight(path));
         }
 
@@ -65,6 +66,7 @@ namespace CRUFL_VB_Midalin.Tests
         {
             string path = functions.ScaleImage(WriteImage(width, height), 50, 50);
 
+            Assert.False(File.Exists(Path.ChangeExtension(path, ".tmp")));
             Assert.Equal(scaledWidth, functions.ImageWidth(path));
             Assert.Equal(scaledHeight, functions.ImageHeight(path));
         }
@@ -107,7 +109,7 @@ namespace CRUFL_VB_Midalin.Tests
         [Fact]
         public async Task UrlImageSavesTheBytesServed()
         {
-            byte[] served = new byte[5000];
+            byte[] served = new byte[150000];
             new Random(1).NextBytes(served);
             string url = "http://127.0.0.1:" + FreePort() + "/";
             using var listener = new HttpListener();
@@ -123,6 +125,7 @@ namespace CRUFL_VB_Midalin.Tests
             await serve;
 
             Assert.Equal(served, File.ReadAllBytes(path));
+            Assert.False(File.Exists(Path.ChangeExtension(path, ".tmp")));
         }
 
         [Fact]

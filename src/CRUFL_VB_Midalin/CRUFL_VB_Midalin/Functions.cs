@@ -74,12 +74,13 @@ namespace CRUFL_VB_Midalin
 
             Ret.DrawString(Data, Fnt, Brushes.Black, new PointF(0, Img.Height - TotalSize.Height));
 
-            String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetTempFileName()) + ".jpg";
+            String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".bmp";
 
             Img.Save(TempPath, System.Drawing.Imaging.ImageFormat.Bmp);
 
             Ret.Dispose();
             Img.Dispose();
+            Fnt.Dispose();
 
             return TempPath;
         }
@@ -264,9 +265,14 @@ namespace CRUFL_VB_Midalin
                         break;
                     offset = (offset + n);
                     anz = (anz - n);
+                    if (anz == 0)
+                    {
+                        Array.Resize(ref mybyte, mybyte.Length * 2);
+                        anz = mybyte.Length - offset;
+                    }
                 }
 
-                String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetTempFileName()) + ".jpg";
+                String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".jpg";
 
                 System.IO.FileStream fs = new System.IO.FileStream(TempPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
                 fs.Write(mybyte, 0, offset);
@@ -336,7 +342,7 @@ namespace CRUFL_VB_Midalin
                 source.Dispose();
 
 
-                string TempPath = System.IO.Path.GetTempPath() + System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetTempFileName()) + ".jpg";
+                string TempPath = System.IO.Path.GetTempPath() + System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetRandomFileName()) + ".jpg";
 
                 target.Save(TempPath);
                 target.Dispose();
@@ -351,8 +357,8 @@ namespace CRUFL_VB_Midalin
         {
             if (File.Exists(Path))
             {
-                Image img = Image.FromFile(Path);
-                return img.Width;
+                using (Image img = Image.FromFile(Path))
+                    return img.Width;
 
             }
             return 0;
@@ -362,8 +368,8 @@ namespace CRUFL_VB_Midalin
         {
             if (File.Exists(Path))
             {
-                Image img = Image.FromFile(Path);
-                return img.Height;
+                using (Image img = Image.FromFile(Path))
+                    return img.Height;
 
             }
             return 0;
