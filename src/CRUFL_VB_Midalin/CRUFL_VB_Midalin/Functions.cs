@@ -59,26 +59,26 @@ namespace CRUFL_VB_Midalin
                 MaxHeight = 1;
             }
 
-            Graphics Ret = Graphics.FromImage(Img);
+            Graphics Gfx = Graphics.FromImage(Img);
 
-            SizeF TotalSize = Ret.MeasureString(Data, Fnt);
+            SizeF TotalSize = Gfx.MeasureString(Data, Fnt);
 
-            Ret.Dispose();
+            Gfx.Dispose();
             Img.Dispose();
 
             Img = new Bitmap(Convert.ToInt32(Math.Round(TotalSize.Width)), MaxHeight);
 
-            Ret = Graphics.FromImage(Img);
+            Gfx = Graphics.FromImage(Img);
 
-            Ret.Clear(Color.White);
+            Gfx.Clear(Color.White);
 
-            Ret.DrawString(Data, Fnt, Brushes.Black, new PointF(0, Img.Height - TotalSize.Height));
+            Gfx.DrawString(Data, Fnt, Brushes.Black, new PointF(0, Img.Height - TotalSize.Height));
 
             String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".bmp";
 
             Img.Save(TempPath, System.Drawing.Imaging.ImageFormat.Bmp);
 
-            Ret.Dispose();
+            Gfx.Dispose();
             Img.Dispose();
             Fnt.Dispose();
 
