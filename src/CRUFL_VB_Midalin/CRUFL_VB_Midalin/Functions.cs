@@ -87,15 +87,14 @@ namespace CRUFL_VB_Midalin
 
         private string ReturnBarcodeUPC(string Barcode)
         {
-            string EncodedBarcode = Barcode;
             string XBarcode = "";
 
             int Counter;
             string Character;
 
-            if (EncodedBarcode != null && EncodedBarcode.Length == 12)
+            if (Barcode != null && Barcode.Length == 12)
             {
-                string FirstCharacter = EncodedBarcode.Substring(0, 1);
+                string FirstCharacter = Barcode.Substring(0, 1);
                 switch (FirstCharacter)
                 {
                     case "1":
@@ -132,7 +131,7 @@ namespace CRUFL_VB_Midalin
 
                 for (Counter = 2; Counter <= 6; Counter++)
                 {
-                    Character = EncodedBarcode.Substring(Counter - 1, 1);
+                    Character = Barcode.Substring(Counter - 1, 1);
                     switch (Character)
                     {
                         case "1":
@@ -172,7 +171,7 @@ namespace CRUFL_VB_Midalin
 
                 for (Counter = 7; Counter <= 11; Counter++)
                 {
-                    Character = EncodedBarcode.Substring(Counter - 1, 1);
+                    Character = Barcode.Substring(Counter - 1, 1);
                     switch (Character)
                     {
                         case "1":
@@ -208,7 +207,7 @@ namespace CRUFL_VB_Midalin
                     }
                 }
 
-                Character = EncodedBarcode.Substring(12 - 1, 1);
+                Character = Barcode.Substring(12 - 1, 1);
                 switch (Character)
                 {
                     case "1":
