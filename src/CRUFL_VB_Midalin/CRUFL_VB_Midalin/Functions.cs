@@ -253,28 +253,28 @@ namespace CRUFL_VB_Midalin
                 HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(Url);
                 webRequest.Proxy = WebRequest.GetSystemWebProxy();
                 webRequest.Proxy.Credentials = CredentialCache.DefaultCredentials;
-                Stream stream = ((HttpWebResponse)webRequest.GetResponse()).GetResponseStream();
-                byte[] mybyte = new byte[100001];
-                int anz = mybyte.Length;
+                Stream stream = webRequest.GetResponse().GetResponseStream();
+                byte[] buffer = new byte[100001];
+                int remaining = buffer.Length;
                 int offset = 0;
-                while ((anz > 0))
+                while (remaining > 0)
                 {
-                    int n = stream.Read(mybyte, offset, anz);
+                    int n = stream.Read(buffer, offset, remaining);
                     if (n == 0)
                         break;
-                    offset = (offset + n);
-                    anz = (anz - n);
-                    if (anz == 0)
+                    offset = offset + n;
+                    remaining = remaining - n;
+                    if (remaining == 0)
                     {
-                        Array.Resize(ref mybyte, mybyte.Length * 2);
-                        anz = mybyte.Length - offset;
+                        Array.Resize(ref buffer, buffer.Length * 2);
+                        remaining = buffer.Length - offset;
                     }
                 }
 
                 String TempPath = Path.GetTempPath() + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".jpg";
 
                 System.IO.FileStream fs = new System.IO.FileStream(TempPath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
-                fs.Write(mybyte, 0, offset);
+                fs.Write(buffer, 0, offset);
                 stream.Close();
                 fs.Close();
 
