@@ -294,8 +294,8 @@ namespace CRUFL_VB_Midalin
                 Bitmap source = new Bitmap(Path);
                 Bitmap target;
 
-                double scaleWidth = (double)source.Width / (double)MaxWidth;
-                double scaleHeight = (double)source.Height / (double)MaxHeight;
+                double scaleWidth = (double)source.Width / MaxWidth;
+                double scaleHeight = (double)source.Height / MaxHeight;
 
                 if ((scaleWidth > 1) || (scaleHeight > 1))
                 {
@@ -320,7 +320,7 @@ namespace CRUFL_VB_Midalin
 
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
-                    g.DrawImage(source, new Rectangle(0, 0, Convert.ToInt32(Math.Round(source.Width / scale)), Convert.ToInt32(Math.Round(source.Height / scale))), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel);
+                    g.DrawImage(source, new Rectangle(0, 0, intWidth, intHeight), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel);
 
                     g.Dispose();
                 }
